@@ -1,0 +1,37 @@
+using UnityEngine;
+
+/// <summary>
+/// Clones the target's meshes under this object with the effect material on a separate layer, for
+/// example for an outline pass.
+/// </summary>
+public class AdvancedGlowEffect : MonoBehaviour
+{
+    public string SkipName;
+    public Transform Target;
+    public Material EffectMaterial;
+    public LayerMask AssignLayer;
+
+    // Use this for initialization
+    void Start()
+    {
+        var targetMeshes = Target.GetComponentsInChildren<MeshRenderer>();
+
+
+        foreach (var m in targetMeshes)
+        {
+            // The mesh with this name gets no glow copy.
+            if (m.gameObject.name == SkipName)
+                continue;
+
+            var g = Instantiate(m.gameObject);
+
+            g.GetComponent<MeshRenderer>().material = EffectMaterial;
+            // Casts the mask value directly to a layer index, so the mask must hold the layer
+            // number itself.
+            g.layer = (int)AssignLayer;
+            // false keeps the local transform, so each copy takes the same local pose under this
+            // object.
+            g.transform.SetParent(transform, false);
+        }
+    }
+}
