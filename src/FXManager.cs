@@ -49,7 +49,7 @@ public class FXManager : MonoBehaviour, IMeventListener<Mevent>
 		{
 			StartCoroutine(MisionCompleted(mevent));
 		}
-		else if (mevent.Type == Mevent.MeventType.PalletFork)
+		else if (mevent.Type == Mevent.MeventType.PalletForked)
 		{
 			// Picking up the pallet removes its highlight.
 			if(palletFx != null)

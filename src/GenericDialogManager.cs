@@ -90,6 +90,7 @@ public class GenericDialogManager : MonoBehaviour
 	private void OnButton(Dialog dialog)
 	{
 		dialog.Deffered.Resolve(dialog.Message);
+		Destroy(dialog.GameObj);
 
 		if (queue.Contains(dialog))
 		{

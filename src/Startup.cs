@@ -8,6 +8,7 @@ public class Startup : MonoBehaviour {
         DOTween.Init();
         DOTween.defaultTimeScaleIndependent = true;
         Dependencies.Set<Startup>(this);
+        DontDestroyOnLoad(gameObject);
 	}
 
     void Start() {

@@ -1,0 +1,14 @@
+namespace Achievements
+{
+	public enum AchievementType
+	{
+		NoobLand,
+		Experienced,
+		Professional,
+		PalletBreaker,
+		Wreck,
+		RedRoom,
+		TimeTrialLong,
+		TimeTrialFast
+	}
+}

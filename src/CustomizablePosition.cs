@@ -1,0 +1,7 @@
+public enum CustomizablePosition
+{
+	Hat,
+	Spoiler,
+	Fork,
+	Decals
+}

@@ -1,0 +1,4 @@
+public interface IMeventListener<T>
+{
+	void OnMevent(T mevent);
+}

@@ -1,0 +1,15 @@
+using System;
+
+/// <summary>
+/// Shows a button in the editor that calls the named method; it does nothing at run time.
+/// </summary>
+[AttributeUsage(AttributeTargets.Field)]
+public class InspectorButtonAttribute : Attribute
+{
+	public readonly string MethodName;
+
+	public InspectorButtonAttribute(string methodName)
+	{
+		MethodName = methodName;
+	}
+}

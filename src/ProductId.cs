@@ -1,0 +1,11 @@
+public enum ProductId
+{
+	NoAds,
+	Sombrero,
+	FruitHat,
+	McHelmet,
+	SportSpoiler,
+	MassiveSpoiler,
+	FlamesDecals,
+	RainbowDecals
+}

@@ -1,0 +1,8 @@
+public enum TimeTrialPathId
+{
+	None,
+	ShortPath,
+	SpinningPath,
+	LongPath,
+	StuntPath
+}

@@ -1,0 +1,64 @@
+// Stand-in for Unity's UI (UnityEngine.UI, UnityEngine.Events, UnityEngine.EventSystems): widgets as
+// data, UnityEvent, and a click on a button by its object's name as the event system's part.
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+    public class Graphic : Behaviour
+    {
+        public Color color = Color.white;
+    }
+
+    public class Text : Graphic
+    {
+        public string text = "";
+    }
+
+    public class RawImage : Graphic
+    {
+        public Texture texture;
+        public Rect uvRect = new Rect(0, 0, 1, 1);
+    }
+
+    public class LayoutGroup : Behaviour { }
+
+    public class Button : Behaviour
+    {
+        public class ButtonClickedEvent : UnityEvent { }
+
+        public bool interactable = true;
+        readonly ButtonClickedEvent clicked = new ButtonClickedEvent();
+        public ButtonClickedEvent onClick => clicked;
+    }
+}
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public class UnityEvent
+    {
+        readonly List<UnityAction> listeners = new List<UnityAction>();
+        public void AddListener(UnityAction call) => listeners.Add(call);
+        public void RemoveListener(UnityAction call) => listeners.Remove(call);
+        public void Invoke()
+        {
+            foreach (var call in listeners.ToArray()) call();
+        }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public static class EventSystem
+    {
+        /// <summary>Clicks the active Button on the object of that name (or name prefix); false when none.</summary>
+        public static bool Click(string name)
+        {
+            var go = Host.Find(name, g => g.GetComponent<UI.Button>() is UI.Button b && b.isActiveAndEnabled && b.interactable);
+            go?.GetComponent<UI.Button>().onClick.Invoke();
+            return go != null;
+        }
+    }
+}
