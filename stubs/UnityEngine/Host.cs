@@ -78,6 +78,7 @@ namespace UnityEngine
                 mb.started = true;
                 if (Send(mb, "Start") is IEnumerator routine) mb.StartCoroutine(routine);
             }
+            Catch(EventSystems.EventSystem.Update);
             foreach (var mb in behaviours.Where(mb => mb.started && Running(mb))) Send(mb, "Update");
             foreach (var mb in behaviours.Where(mb => !mb.destroyed && mb.gameObject.activeInHierarchy))
                 foreach (var co in mb.coroutines.ToList())
@@ -149,6 +150,7 @@ namespace UnityEngine
             Time.time = Time.unscaledTime = 0;
             Input.touchList.Clear();
             Input.keysDown.Clear();
+            EventSystems.EventSystem.clicks.Clear();
             PlayerPrefs.store.Clear();
             PlayerPrefs.file = null;
             Application.targetFrameRate = -1;

@@ -51,14 +51,23 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.EventSystems
 {
+    /// <summary>Clicks are handed in by the host and given out in the next frame, before the scripts' Update.</summary>
     public static class EventSystem
     {
+        internal static readonly List<UI.Button> clicks = new List<UI.Button>();
+
         /// <summary>Clicks the active Button on the object of that name (or name prefix); false when none.</summary>
         public static bool Click(string name)
         {
             var go = Host.Find(name, g => g.GetComponent<UI.Button>() is UI.Button b && b.isActiveAndEnabled && b.interactable);
-            go?.GetComponent<UI.Button>().onClick.Invoke();
+            if (go != null) clicks.Add(go.GetComponent<UI.Button>());
             return go != null;
+        }
+
+        internal static void Update()
+        {
+            foreach (var button in clicks.ToArray()) button.onClick.Invoke();
+            clicks.Clear();
         }
     }
 }
