@@ -138,7 +138,7 @@ public static class Scenes
 		var driveLever = Lever("DriveLever", 1100);
 		var forkLever = Lever("ForkLever", 960);
 		var wheelObj = Obj("Wheel", controls.transform, 200 - 640, 200 - 360, 10);
-		wheelObj.AddComponent<SphereCollider>().radius = 120;
+		Box<BoxCollider>(wheelObj, new Vector3(240, 240, 10));
 		var wheel = wheelObj.AddComponent<SteeringWheel>();
 		var switchObj = Obj("Switch", controls.transform, 960 - 640, 420 - 360, 10);
 		Box<BoxCollider>(switchObj, new Vector3(100, 100, 10));
