@@ -80,6 +80,7 @@ public static class Scenes
 		audio.SfxDatas = Enum.GetValues<AudioPlayer.ID>().Select(id => new AudioPlayer.SfxData { Id = id, Clip = Clip(id.ToString()) }).ToList();
 		var music = app.AddComponent<MusicPlayer>();
 		music.MenuMusic = app.GetComponent<AudioSource>().clip = Clip("Music");
+		app.GetComponent<AudioLowPassFilter>().enabled = false;
 		app.AddComponent<SocialWrapper>();
 		app.AddComponent<GoogleAnalyticsV3>();
 		app.AddComponent<TrackingWrapper>();

@@ -116,7 +116,8 @@ namespace UnityEngine
         {
             Collision Make(GameObject self, GameObject other)
             {
-                var normal = (self.transform.position - other.transform.position).normalized;
+                var away = self.transform.position - other.transform.position;
+                var normal = away.sqrMagnitude > 1e-6f ? away.normalized : Vector3.up;
                 var contact = new ContactPoint { thisCollider = ColliderOf(self), otherCollider = ColliderOf(other), normal = normal, point = other.transform.position };
                 return new Collision { collider = contact.otherCollider, relativeVelocity = normal * speed, contacts = new[] { contact } };
             }
