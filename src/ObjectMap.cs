@@ -34,11 +34,6 @@ namespace devm
 		/// </summary>
 		public TValue Get(TKey key)
 		{
-			if (map == null)
-			{
-				Awake();
-			}
-
 			TValue value;
 			map.TryGetValue(key, out value);
 			return value;

@@ -12,6 +12,8 @@ public class MenuTests : GameTest
 		Run("key Escape");
 		Assert.NotNull(Find("GameMenu(Clone)"));
 		Assert.Equal(0, Time.timeScale);
+		Run("wait 0.5");
+		Assert.Equal(Vector3.zero, Find("MissionText").transform.localScale);
 		var at = forklift.position;
 		Run("down 1 1100 200", "move 1 1100 344", "wait 1");
 		Assert.Equal(at, forklift.position);
@@ -20,6 +22,11 @@ public class MenuTests : GameTest
 		Assert.Equal(1, Time.timeScale);
 		Run("down 1 1100 200", "move 1 1100 344", "wait 1", "up 1");
 		Assert.NotEqual(at, forklift.position);
+		Assert.Equal(Vector3.one, Find("MissionText").transform.localScale);
+
+		Run("press MenuButton", "press Tutorial", "wait 0.1");
+		Assert.Null(Find("GameMenu(Clone)"));
+		Assert.NotNull(Find("Step1"));
 
 		// Sound and music off silence the engine, the effects and the music, also after a restart.
 		Run("press MenuButton", "press PowerSave", "press Sound", "press Music", "press Resume");

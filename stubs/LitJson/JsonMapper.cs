@@ -2,7 +2,6 @@
 using System;
 using System.Reflection;
 using System.Text.Json;
-using System.Text.Json.Serialization;
 using System.Text.Json.Serialization.Metadata;
 
 // Marks a property that JsonMapper must neither write nor read.
@@ -15,7 +14,6 @@ namespace LitJson {
     public static class JsonMapper {
         static readonly JsonSerializerOptions Options = new JsonSerializerOptions {
             IncludeFields = true,
-            NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals,
             TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { SkipMarked } }
         };
 

@@ -136,7 +136,6 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1f;
         public float pitch = 1f;
-        public bool loop;
         bool playing;
 
         public bool isPlaying => playing;
@@ -146,7 +145,6 @@ namespace UnityEngine
             Host.PlaySound(clip);
         }
         public void Stop() => playing = false;
-        public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
         public void PlayOneShot(AudioClip clip, float volumeScale) => Host.PlaySound(clip);
     }
 

@@ -15,7 +15,7 @@ namespace UnityEngine
     public static class Host
     {
         internal static readonly List<GameObject> roots = new List<GameObject>();
-        internal static readonly List<(Object obj, float time)> pendingDestroy = new List<(Object, float)>();
+        internal static readonly List<Object> pendingDestroy = new List<Object>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         static string pendingScene;
@@ -68,7 +68,6 @@ namespace UnityEngine
             Time.frameCount++;
             Time.unscaledDeltaTime = FrameTime;
             Time.deltaTime = FrameTime * Time.timeScale;
-            Time.unscaledTime += FrameTime;
             Time.time += Time.deltaTime;
 
             var behaviours = Live().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
@@ -90,11 +89,8 @@ namespace UnityEngine
             foreach (var mb in behaviours.Where(mb => mb.started && Running(mb))) Send(mb, "LateUpdate");
 
             Input.EndFrame();
-            foreach (var item in pendingDestroy.Where(p => p.time <= Time.time).ToList())
-            {
-                pendingDestroy.Remove(item);
-                DestroyNow(item.obj);
-            }
+            foreach (var obj in pendingDestroy.ToList()) DestroyNow(obj);
+            pendingDestroy.Clear();
             if (pendingScene != null)
             {
                 var name = pendingScene;
@@ -148,7 +144,7 @@ namespace UnityEngine
             scenes.Clear();
             Errors.Clear();
             Time.timeScale = 1;
-            Time.time = Time.unscaledTime = 0;
+            Time.time = 0;
             Input.touchList.Clear();
             Input.keysDown.Clear();
             EventSystems.EventSystem.clicks.Clear();
@@ -324,7 +320,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
-        public static float unscaledTime { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1;
     }

@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public bool isTrigger;
-        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
 
         public bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
         {
@@ -64,28 +63,9 @@ namespace UnityEngine
     /// <summary>Tested as its box.</summary>
     public class MeshCollider : BoxCollider { }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f;
-
-        internal override bool HitLocal(Vector3 o, Vector3 d, out float t, out Vector3 point)
-        {
-            var oc = o - center;
-            float a = Vector3.Dot(d, d), b = 2 * Vector3.Dot(oc, d), c = Vector3.Dot(oc, oc) - radius * radius;
-            float disc = b * b - 4 * a * c;
-            t = disc < 0 ? -1 : (-b - MathF.Sqrt(disc)) / (2 * a);
-            point = o + d * t;
-            return t >= 0;
-        }
-    }
-
     public class WheelCollider : Collider { }
 
-    public class Rigidbody : Component
-    {
-        public bool isKinematic;
-    }
+    public class Rigidbody : Component { }
 
     public struct ContactPoint
     {
@@ -98,8 +78,6 @@ namespace UnityEngine
         public Collider collider;
         public Vector3 relativeVelocity;
         public ContactPoint[] contacts;
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 
     public static class Physics

@@ -27,7 +27,6 @@ namespace UnityEngine.UI
     {
         public class ButtonClickedEvent : UnityEvent { }
 
-        public bool interactable = true;
         readonly ButtonClickedEvent clicked = new ButtonClickedEvent();
         public ButtonClickedEvent onClick => clicked;
     }
@@ -59,7 +58,7 @@ namespace UnityEngine.EventSystems
         /// <summary>Clicks the active Button on the object of that name (or name prefix); false when none.</summary>
         public static bool Click(string name)
         {
-            var go = Host.Find(name, g => g.GetComponent<UI.Button>() is UI.Button b && b.isActiveAndEnabled && b.interactable);
+            var go = Host.Find(name, g => g.GetComponent<UI.Button>() is UI.Button b && b.isActiveAndEnabled);
             if (go != null) clicks.Add(go.GetComponent<UI.Button>());
             return go != null;
         }
