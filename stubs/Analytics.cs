@@ -5,13 +5,17 @@ namespace UnityEngine.Analytics;
 
 public enum AnalyticsResult { Ok }
 
-public static class Analytics {
+public static class Analytics
+{
     public static readonly List<string> Events = new List<string>();
 
-    public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData) {
+    public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
+    {
         List<string> parts = new List<string>();
-        if (eventData != null) {
-            foreach (KeyValuePair<string, object> pair in eventData) {
+        if (eventData != null)
+        {
+            foreach (KeyValuePair<string, object> pair in eventData)
+            {
                 parts.Add(pair.Key + ": " + pair.Value);
             }
         }

@@ -8,22 +8,26 @@ namespace DG.Tweening;
 public enum Ease { Linear, OutCubic }
 
 // Keeps the live tweens and advances them.
-public static class DOTween {
+public static class DOTween
+{
     public static bool defaultTimeScaleIndependent;
     static readonly List<Tweener> tweens = new List<Tweener>();
 
-    public static void Init() {
-    }
+    public static void Init() { }
 
-    internal static Tweener Add(Tweener tween) {
+    internal static Tweener Add(Tweener tween)
+    {
         tweens.Add(tween);
         return tween;
     }
 
-    internal static void Step() {
+    internal static void Step()
+    {
         float dt = defaultTimeScaleIndependent ? Time.unscaledDeltaTime : Time.deltaTime;
-        foreach (Tweener tween in tweens.ToArray()) {
-            if (!tween.Advance(dt)) {
+        foreach (Tweener tween in tweens.ToArray())
+        {
+            if (!tween.Advance(dt))
+            {
                 tweens.Remove(tween);
             }
         }
@@ -31,13 +35,15 @@ public static class DOTween {
 }
 
 // The settings of a tween.
-public class Tween {
+public class Tween
+{
     internal float delay;
     internal Ease ease = Ease.Linear;
 }
 
 // Moves one float from its value at the end of the delay to the end value; Advance is false once over.
-public class Tweener : Tween {
+public class Tweener : Tween
+{
     readonly UnityEngine.Object target;
     readonly Func<float> getter;
     readonly Action<float> setter;
@@ -45,7 +51,8 @@ public class Tweener : Tween {
     float elapsed, startValue;
     bool started;
 
-    internal Tweener(UnityEngine.Object target, Func<float> getter, Action<float> setter, float endValue, float duration) {
+    internal Tweener(UnityEngine.Object target, Func<float> getter, Action<float> setter, float endValue, float duration)
+    {
         this.target = target;
         this.getter = getter;
         this.setter = setter;
@@ -53,20 +60,25 @@ public class Tweener : Tween {
         this.duration = duration;
     }
 
-    internal bool Advance(float dt) {
-        if (target == null) {
+    internal bool Advance(float dt)
+    {
+        if (target == null)
+        {
             return false;
         }
         elapsed += dt;
-        if (elapsed < delay) {
+        if (elapsed < delay)
+        {
             return true;
         }
-        if (!started) {
+        if (!started)
+        {
             startValue = getter();
             started = true;
         }
         float t = duration <= 0f ? 1f : Math.Min(1f, (elapsed - delay) / duration);
-        if (ease == Ease.OutCubic) {
+        if (ease == Ease.OutCubic)
+        {
             t = 1f - (1f - t) * (1f - t) * (1f - t);
         }
         setter(t >= 1f ? endValue : startValue + (endValue - startValue) * t);
@@ -74,27 +86,34 @@ public class Tweener : Tween {
     }
 }
 
-public static class ShortcutExtensions {
-    public static Tweener DOLocalMoveY(this Transform t, float endValue, float duration) {
-        return DOTween.Add(new Tweener(t, () => t.localPosition.y, y => {
+public static class ShortcutExtensions
+{
+    public static Tweener DOLocalMoveY(this Transform t, float endValue, float duration)
+    {
+        return DOTween.Add(new Tweener(t, () => t.localPosition.y, y =>
+        {
             Vector3 p = t.localPosition;
             p.y = y;
             t.localPosition = p;
         }, endValue, duration));
     }
 
-    public static Tweener DOFade(this AudioSource s, float endValue, float duration) {
+    public static Tweener DOFade(this AudioSource s, float endValue, float duration)
+    {
         return DOTween.Add(new Tweener(s, () => s.volume, v => s.volume = v, endValue, duration));
     }
 }
 
-public static class TweenSettingsExtensions {
-    public static T SetDelay<T>(this T t, float delay) where T : Tween {
+public static class TweenSettingsExtensions
+{
+    public static T SetDelay<T>(this T t, float delay) where T : Tween
+    {
         t.delay = delay;
         return t;
     }
 
-    public static T SetEase<T>(this T t, Ease ease) where T : Tween {
+    public static T SetEase<T>(this T t, Ease ease) where T : Tween
+    {
         t.ease = ease;
         return t;
     }
