@@ -80,7 +80,7 @@ namespace UnityEngine
             Catch(EventSystems.EventSystem.Update);
             foreach (var mb in behaviours.Where(mb => mb.started && Running(mb))) Send(mb, "Update");
             foreach (var mb in behaviours.Where(mb => !mb.destroyed && mb.gameObject.activeInHierarchy))
-                foreach (var co in mb.coroutines.ToList())
+                foreach (var co in mb.coroutines.ToList().Where(mb.coroutines.Contains))
                 {
                     Catch(co.Step);
                     if (co.done) mb.coroutines.Remove(co);
@@ -235,8 +235,6 @@ namespace UnityEngine
         {
             bool live = go.activeInHierarchy;
             if (loading || live == wasLive) return;
-            foreach (var child in go.transform.children.ToList())
-                if (child.gameObject.active) LiveChanged(child.gameObject, wasLive);
             foreach (var c in go.components.ToList())
             {
                 if (live) Wake(c);
@@ -246,6 +244,8 @@ namespace UnityEngine
                     Send(mb, "OnDisable");
                 }
             }
+            foreach (var child in go.transform.children.ToList())
+                if (child.gameObject.active) LiveChanged(child.gameObject, wasLive);
         }
 
         internal static void Wake(Component c)
