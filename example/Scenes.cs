@@ -334,6 +334,7 @@ public static class Scenes
 		var popup = Prefab("DeliveredPopup");
 		popup.AddComponent<Link>();
 		popup.AddComponent<PalletDeliveredPopup>();
+		popup.AddComponent<TextEffectAnimator>();
 		var stats = popup.AddComponent<PalletDeliveredPopup3D>();
 		stats.Title = Mesh3D("Title", popup.transform);
 		stats.Stats1 = Mesh3D("Stats1", popup.transform);
