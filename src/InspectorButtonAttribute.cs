@@ -6,10 +6,7 @@ using System;
 [AttributeUsage(AttributeTargets.Field)]
 public class InspectorButtonAttribute : Attribute
 {
-	public readonly string MethodName;
-
 	public InspectorButtonAttribute(string methodName)
 	{
-		MethodName = methodName;
 	}
 }

@@ -114,8 +114,8 @@ namespace UnityEngine
             {
                 var away = self.transform.position - other.transform.position;
                 var normal = away.sqrMagnitude > 1e-6f ? away.normalized : Vector3.up;
-                var contact = new ContactPoint { thisCollider = ColliderOf(self), otherCollider = ColliderOf(other), normal = normal, point = other.transform.position };
-                return new Collision { collider = contact.otherCollider, relativeVelocity = normal * speed, contacts = new[] { contact } };
+                var contact = new ContactPoint { thisCollider = ColliderOf(self), normal = normal };
+                return new Collision { collider = ColliderOf(other), relativeVelocity = normal * speed, contacts = new[] { contact } };
             }
             var message = enter ? "OnCollisionEnter" : "OnCollisionExit";
             SendToBody(a, message, Make(a, b));

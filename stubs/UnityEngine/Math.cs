@@ -84,7 +84,6 @@ namespace UnityEngine
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(a.Num * b.Num);
         public static Vector3 operator *(Quaternion q, Vector3 v) => new Vector3(SN.Vector3.Transform(v.Num, q.Num));
-        public override string ToString() => $"({x:F3}, {y:F3}, {z:F3}, {w:F3})";
     }
 
     public struct Color
@@ -132,7 +131,6 @@ namespace UnityEngine
         public Vector3 point;
         public float distance;
         public Vector2 lightmapCoord;
-        public Transform transform => collider.transform;
     }
 
     public static class Mathf

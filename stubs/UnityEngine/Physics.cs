@@ -69,8 +69,8 @@ namespace UnityEngine
 
     public struct ContactPoint
     {
-        public Collider thisCollider, otherCollider;
-        public Vector3 point, normal;
+        public Collider thisCollider;
+        public Vector3 normal;
     }
 
     public class Collision
