@@ -61,6 +61,11 @@ public static class Program
 				case "turn":
 					Obj(1).transform.rotation = Quaternion.Euler(Num(2), Num(3), Num(4));
 					break;
+				case "look":
+					var t = Obj(1).transform;
+					var children = Enumerable.Range(0, t.childCount).Select(i => t.GetChild(i).name).ToList();
+					output.WriteLine($"{words[1]}: position {t.position} forward {t.forward} up {t.up}" + (children.Count > 0 ? " children " + string.Join(", ", children) : ""));
+					break;
 				case "show":
 					foreach (var go in Host.Live())
 					{

@@ -1,6 +1,7 @@
 // Stand-in for Unity's UI (UnityEngine.UI, UnityEngine.Events, UnityEngine.EventSystems): widgets as
-// data, UnityEvent, and a click on a button by its object's name as the event system's part.
+// data, UnityEvent, and a click on a button by its object's name or label as the event system's part.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
@@ -55,10 +56,11 @@ namespace UnityEngine.EventSystems
     {
         internal static readonly List<UI.Button> clicks = new List<UI.Button>();
 
-        /// <summary>Clicks the active Button on the object of that name (or name prefix); false when none.</summary>
+        /// <summary>Clicks the active Button on the object of that name (or name prefix), else the one whose label reads it; false when none.</summary>
         public static bool Click(string name)
         {
-            var go = Host.Find(name, g => g.GetComponent<UI.Button>() is UI.Button b && b.isActiveAndEnabled);
+            bool Active(GameObject g) => g.GetComponent<UI.Button>() is UI.Button b && b.isActiveAndEnabled;
+            var go = Host.Find(name, Active) ?? Host.Live().FirstOrDefault(g => Active(g) && g.GetComponentInChildren<UI.Text>()?.text == name);
             if (go != null) clicks.Add(go.GetComponent<UI.Button>());
             return go != null;
         }
