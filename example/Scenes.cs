@@ -132,9 +132,7 @@ public static class Scenes
 		{
 			var go = Obj(name, controls.transform, px - 640, 200 - 360, 10);
 			Box<BoxCollider>(go, new Vector3(120, 240, 10));
-			var lever = go.AddComponent<JoyStick>();
-			lever.AngleMul = 400; // a fifth of the screen's height reaches the limit
-			return lever;
+			return go.AddComponent<JoyStick>();
 		}
 		var driveLever = Lever("DriveLever", 1100);
 		var forkLever = Lever("ForkLever", 960);
@@ -265,7 +263,7 @@ public static class Scenes
 		fx.PalletFxPrefab = Prefab("Glow");
 		var glow = fx.PalletFxPrefab.AddComponent<AdvancedGlowEffect>();
 		glow.EffectMaterial = new Material("Glow");
-		glow.AssignLayer = 8;
+		glow.AssignLayer = 1 << 8;
 	}
 
 	static void BuildHud(Switch reversal)

@@ -24,11 +24,13 @@ public class AdvancedGlowEffect : MonoBehaviour
                 continue;
 
             var g = Instantiate(m.gameObject);
+            // Only this mesh is copied: its child meshes get copies of their own in this loop.
+            for (int i = 0; i < g.transform.childCount; i++)
+                Destroy(g.transform.GetChild(i).gameObject);
 
             g.GetComponent<MeshRenderer>().material = EffectMaterial;
-            // Casts the mask value directly to a layer index, so the mask must hold the layer
-            // number itself.
-            g.layer = (int)AssignLayer;
+            // The mask selects one layer; its bit number is the layer index.
+            g.layer = (int)Mathf.Log(AssignLayer.value, 2);
             // false keeps the local transform, so each copy takes the same local pose under this
             // object.
             g.transform.SetParent(transform, false);

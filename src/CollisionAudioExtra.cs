@@ -19,12 +19,8 @@ public class CollisionAudioExtra : MonoBehaviour {
 
     private void OnCollisionEnter(Collision collision) {
 
-        if (persistent == null) {
-            // so the audio can be played in persistence free scenes (the editor logo scene)
-            return;
-        }
-
-        if (!persistent.SavedData.SfxEnabled || !enabled) {
+        // persistent may be null so the audio can be played in persistence free scenes (the editor logo scene)
+        if ((persistent != null && !persistent.SavedData.SfxEnabled) || !enabled) {
             return;
         }
 

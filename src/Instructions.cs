@@ -23,10 +23,12 @@ public class Instructions : MonoBehaviour
 	private bool noobMode;
 	private Vector3 orgForkPos;
 	private Quaternion orgForkRot;
+	private string nextLabel;
 
 	private void Start()
 	{
 		Dependencies.Set(this);
+		nextLabel = NextBtn.GetComponentInChildren<Text>().text;
 
 		var persistent = Dependencies.Get<Persistent>();
 
@@ -77,6 +79,10 @@ public class Instructions : MonoBehaviour
 		if (stepIndex >= Steps.Count - 1)
 		{
 			NextBtn.GetComponentInChildren<Text>().text = Localization.Get("done_btn");
+		}
+		else
+		{
+			NextBtn.GetComponentInChildren<Text>().text = nextLabel;
 		}
 	}
 

@@ -72,10 +72,10 @@ public class JoyStick : BaseController
 				{
 					var curPos = (Vector3)touchPoint.Position;
 					var diff = curPos - fingerDownAt;
-					// Drag is measured in screen heights, so the same drag fraction gives the same
-					// angle on any resolution; e.g. half a screen with AngleMul 5 gives 2.5
-					// degrees.
-					angle = diff.y / Screen.height;
+					// Drag is measured in percent of the screen's height, so the same drag fraction
+					// gives the same angle on any resolution; e.g. a tenth of the screen with
+					// AngleMul 5 gives 50 degrees.
+					angle = diff.y / Screen.height * 100.0f;
 					angle *= AngleMul;
 					angle = Mathf.Clamp(angle, -AngleLimits, AngleLimits);
 				}

@@ -13,7 +13,9 @@ public class DrivingTests : GameTest
 		float pitch = Forklift.GetComponent<AudioSource>().pitch;
 
 		// Drive lever forward (a fifth of the screen's height up) for two seconds.
-		Run("down 1 1100 200", "move 1 1100 344", "wait 2");
+		Run("down 1 1100 200", "move 1 1100 344");
+		Assert.Equal(1, Find("DriveLever").GetComponent<JoyStick>().Power);
+		Run("wait 2");
 		Assert.True(Vector3.Dot(Forklift.position - start, Vector3.forward) > 5);
 		Assert.True(Forklift.GetComponent<AudioSource>().pitch > pitch);
 

@@ -66,6 +66,15 @@ public class PresentationTests : GameTest
 		var glow = Find("Glow(Clone)");
 		var copy = glow.transform.GetChild(0);
 		Assert.Equal(("Glow", 8), (copy.GetComponent<MeshRenderer>().sharedMaterial.name, copy.gameObject.layer));
+		// A mesh with a child mesh: each gets one glow copy, and the copy of the parent holds no child.
+		var target = new GameObject("Target");
+		target.AddComponent<MeshRenderer>();
+		new GameObject("Child").AddComponent<MeshRenderer>().transform.SetParent(target.transform);
+		var effect = new GameObject("Effect").AddComponent<AdvancedGlowEffect>();
+		effect.Target = target.transform;
+		effect.EffectMaterial = new Material("Glow");
+		Run("wait 0.1");
+		Assert.Equal((2, 0, 0), (effect.transform.childCount, effect.transform.GetChild(0).childCount, effect.transform.GetChild(1).childCount));
 
 		Assert.Equal((new Color(0.11764706f, 0.11764706f, 0.11764706f, 1f) * 0.5f).ToString(), LightmapSettings.lightProbes.bakedProbes[0].ambient.ToString());
 		var paint = Find("Body").GetComponent<Renderer>().sharedMaterial;

@@ -144,6 +144,7 @@ namespace UnityEngine
         public static int RoundToInt(float f) => (int)Math.Round(f);
         public static int FloorToInt(float f) => (int)Math.Floor(f);
         public static float Sin(float f) => MathF.Sin(f);
+        public static float Log(float f, float p) => (float)Math.Log(f, p);
     }
 
     public static class Random
