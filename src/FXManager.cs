@@ -31,7 +31,7 @@ public class FXManager : MonoBehaviour, IMeventListener<Mevent>
 			Destroy(palletFx);
 		}
 
-		palletFx = Instantiate(PalletFxPrefab) as GameObject;
+		palletFx = Instantiate(PalletFxPrefab);
 		palletFx.GetComponent<AdvancedGlowEffect>().Target = pallet.transform;
 		palletFx.transform.SetParent(pallet.transform, false);
 	}
@@ -42,7 +42,7 @@ public class FXManager : MonoBehaviour, IMeventListener<Mevent>
 		{
 			var pallet = mevent.Pallet;
 
-			var fx = Instantiate(PalletDestroyedPrefab) as GameObject;
+			var fx = Instantiate(PalletDestroyedPrefab);
 			fx.transform.position = pallet.VisualCenter.position;
 		}
 		else if (mevent.Type == Mevent.MeventType.MissionCompleted)
@@ -70,7 +70,7 @@ public class FXManager : MonoBehaviour, IMeventListener<Mevent>
 		// Waiting a frame lets other listeners handle the completion before the effect spawns.
 		yield return null;
 
-		var palletFX = Instantiate(PalletDeliveredPrefab) as GameObject;
+		var palletFX = Instantiate(PalletDeliveredPrefab);
 		palletFX.transform.position = pallet.transform.position;
 
 		yield return null;

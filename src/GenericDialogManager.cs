@@ -63,7 +63,7 @@ public class GenericDialogManager : MonoBehaviour
 
 	private void OpenDialog(Dialog dialog)
 	{
-		GameObject go = (GameObject)Instantiate(DialogPrefab);
+		GameObject go = Instantiate(DialogPrefab);
 		go.transform.SetParent(Canvas.transform, false);
 
 		go.transform.FindChild("Message").GetComponent<Text>().text = dialog.Message;
@@ -76,7 +76,7 @@ public class GenericDialogManager : MonoBehaviour
 
 	public GameObject OpenLoadingScreen()
 	{
-		GameObject go = (GameObject)Instantiate(LoadingScreenPrefab);
+		GameObject go = Instantiate(LoadingScreenPrefab);
 		go.transform.SetParent(Canvas.transform, false);
 
 		return go;
@@ -105,7 +105,7 @@ public class GenericDialogManager : MonoBehaviour
 	
 	public Promise<TimeTrialPathId> OpenTimeTrialPathSelector()
 	{
-		GameObject go = (GameObject)Instantiate(TimeTrialPathSelectorPrefab);
+		GameObject go = Instantiate(TimeTrialPathSelectorPrefab);
 		go.transform.SetParent(Canvas.transform, false);
 
 		return go.GetComponent<TimeTrialSelector>().Populate();

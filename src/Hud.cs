@@ -152,7 +152,7 @@ public class Hud : MonoBehaviour, IMeventListener<Mevent>
 			yield return null;
 		}
 
-		GameObject go = (GameObject)Instantiate(AnimatedTextPrefab);
+		GameObject go = Instantiate(AnimatedTextPrefab);
 		go.GetComponent<TextEffectAnimator>().OverrideText = Localization.Get("new_rank_reached");
 		go.GetComponentInChildren<Text>().color = Color.white;
 		
@@ -166,7 +166,7 @@ public class Hud : MonoBehaviour, IMeventListener<Mevent>
 			yield return null;
 		}
 		
-		go = (GameObject)Instantiate(AnimatedTextPrefab);
+		go = Instantiate(AnimatedTextPrefab);
 		go.GetComponent<TextEffectAnimator>().OverrideText = newRank.Name;
 		go.GetComponentInChildren<Text>().color = Color.white;
 		
@@ -181,7 +181,7 @@ public class Hud : MonoBehaviour, IMeventListener<Mevent>
 
 		float time = 0.0f;
 		
-		GameObject goFlavor = (GameObject)Instantiate(PalletDeliveredFlavorTextPrefab);
+		GameObject goFlavor = Instantiate(PalletDeliveredFlavorTextPrefab);
 		goFlavor.GetComponent<Link>().Set(mevent.Pallet);
 
 		goFlavor.transform.SetParent(canvasTrans, false);
@@ -194,7 +194,7 @@ public class Hud : MonoBehaviour, IMeventListener<Mevent>
 
 		// The stats popup follows the praise text after 2.65 seconds and is parented to the
 		// controls camera rather than the canvas.
-		GameObject go = (GameObject)Instantiate(PalletDeliveredPrefab);
+		GameObject go = Instantiate(PalletDeliveredPrefab);
 		go.GetComponent<Link>().Set(mevent);
 		go.transform.SetParent(GameObject.Find("ControlsCamera").transform, false);
 		go.transform.localPosition = Vector3.zero;
@@ -276,7 +276,7 @@ public class Hud : MonoBehaviour, IMeventListener<Mevent>
 	/// </summary>
 	private GameObject OpenSubMenu(GameObject prefab, bool lowPassAndTimeScale = true)
 	{
-		gameMenu = (GameObject)Instantiate(prefab);
+		gameMenu = Instantiate(prefab);
 		gameMenu.GetComponent<RectTransform>().SetParent(transform.parent, false);
 
 		gameMenuWasOpen = true;

@@ -24,7 +24,7 @@ public class Persistent : MonoBehaviour, IMeventListener<Mevent>
 		if(json != null)
 		{
 			Debug.Log(json, this);
-			var data = (SavedData) JsonMapper.ToObject<SavedData>(json);
+			var data = JsonMapper.ToObject<SavedData>(json);
 			if(data != null)
 			{
 				SavedData = data;
@@ -74,10 +74,8 @@ public class Persistent : MonoBehaviour, IMeventListener<Mevent>
 
 	public string TransformToString(Transform t)
 	{
-		string str = t.position.x + "|" + t.position.y + "|" + t.position.z +
+		return t.position.x + "|" + t.position.y + "|" + t.position.z +
 			"|" + t.rotation.x + "|" + t.rotation.y + "|" + t.rotation.z + "|" + t.rotation.w + "|";
-
-		return str;
 	}
 
 	public void ClearSavedData()

@@ -47,7 +47,7 @@ public class SavedData
 		string pathKey = path.ToString();
 		if(TimeTrialTimes.ContainsKey(pathKey)) 
 		{
-			return (float)(TimeTrialTimes[pathKey]);
+			return (float)TimeTrialTimes[pathKey];
 		}
 
 		return -1;
@@ -55,7 +55,7 @@ public class SavedData
 	
 	public void SetTime(TimeTrialPathId path, float time)
 	{
-		TimeTrialTimes[path.ToString()] = (double)time;
+		TimeTrialTimes[path.ToString()] = time;
 	}
 
 	public void SetLastPos(Vector3 pos)

@@ -37,7 +37,7 @@ public class TimeTrialSelector : MonoBehaviour
 		
 		foreach (var id in ids)
 		{
-			var btnGameObj = (GameObject)Instantiate(go);
+			var btnGameObj = Instantiate(go);
 			btnGameObj.transform.SetParent(ButtonLayout.transform, false);
 			btnGameObj.GetComponentInChildren<Text>().text = Localization.Get(id.ToString());
 			// Copied into a local so each listener resolves with its own path.

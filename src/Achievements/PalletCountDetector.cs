@@ -17,7 +17,7 @@ namespace Achievements {
 
             if (mevent.Type == Mevent.MeventType.MissionCompleted) {
                 int deliveredPallets = Dependencies.Get<Persistent>().SavedData.PalletsDelivered;
-                Data.Progress = Mathf.Clamp((float)deliveredPallets / (float)count, 0f, 1f);
+                Data.Progress = Mathf.Clamp((float)deliveredPallets / count, 0f, 1f);
                 if (deliveredPallets == count) {
                     Trigger();
                 }
