@@ -6,7 +6,7 @@ using UnityEngine;
 public class LightProbeModifierApplier : MonoBehaviour
 {
     [SerializeField]
-    private Color addColor = new Color(0.11764706f, 0.11764706f, 0.11764706f, 1f) * 0.5f;
+    private Color addColor = new Color(30f / 255f, 30f / 255f, 30f / 255f, 1f) * 0.5f;
 
     void Start()
     {

@@ -76,7 +76,7 @@ public class PresentationTests : GameTest
 		Run("wait 0.1");
 		Assert.Equal((2, 0, 0), (effect.transform.childCount, effect.transform.GetChild(0).childCount, effect.transform.GetChild(1).childCount));
 
-		Assert.Equal((new Color(0.11764706f, 0.11764706f, 0.11764706f, 1f) * 0.5f).ToString(), LightmapSettings.lightProbes.bakedProbes[0].ambient.ToString());
+		Assert.Equal((new Color(30f / 255f, 30f / 255f, 30f / 255f, 1f) * 0.5f).ToString(), LightmapSettings.lightProbes.bakedProbes[0].ambient.ToString());
 		var paint = Find("Body").GetComponent<Renderer>().sharedMaterial;
 		Assert.Equal(new Color(0.9f, 0.9f, 0.75f, 1).ToString(), paint.color.ToString());
 		Assert.Same(Find("Forklift").transform, Find("Body").GetComponent<MeshRenderer>().probeAnchor);

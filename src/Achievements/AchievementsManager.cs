@@ -100,7 +100,7 @@ namespace Achievements {
 				achievements[i].Update();
 			}
 
-            timeUntilPopup -= Time.timeScale < 0.5f ? 0.016666668f : Time.deltaTime;
+            timeUntilPopup -= Time.timeScale < 0.5f ? 1f / 60f : Time.deltaTime;
 
             if ( timeUntilPopup <= 0 && popupQueue.Count > 0) {
                 timeUntilPopup = PopupDelay;
