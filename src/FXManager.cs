@@ -70,13 +70,13 @@ public class FXManager : MonoBehaviour, IMeventListener<Mevent>
 		// Waiting a frame lets other listeners handle the completion before the effect spawns.
 		yield return null;
 
-		var palletFX = Instantiate(PalletDeliveredPrefab);
-		palletFX.transform.position = pallet.transform.position;
+		var deliveredFx = Instantiate(PalletDeliveredPrefab);
+		deliveredFx.transform.position = pallet.transform.position;
 
 		yield return null;
 
 		// The pallet is reparented into the effect's container so it moves with the delivery
 		// animation; the container child must exist.
-		pallet.transform.SetParent(palletFX.transform.Find("PalletContainer"));
+		pallet.transform.SetParent(deliveredFx.transform.Find("PalletContainer"));
 	}
 }

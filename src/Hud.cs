@@ -217,22 +217,22 @@ public class Hud : MonoBehaviour, IMeventListener<Mevent>
 
 		if (TargetPallet != null && TargetPallet.TimeSinceFirstForked > 0.0f)
 		{
-			string[] tmp = StopWatch.FormatTime(TargetPallet.TimeSinceFirstForked, true).Split(timeSep);
+			string[] timeParts = StopWatch.FormatTime(TargetPallet.TimeSinceFirstForked, true).Split(timeSep);
 
 			// Splits the formatted time on ':'; under a minute only the seconds part is shown, and
 			// the last part goes to the fraction text.
-			if (tmp.Length > 2)
+			if (timeParts.Length > 2)
 			{
 				if (TargetPallet.TimeSinceFirstForked > 60.0f)
 				{
-					PalletTimeText.text = tmp[0] + ":" + tmp[1];
+					PalletTimeText.text = timeParts[0] + ":" + timeParts[1];
 				}
 				else
 				{
-					PalletTimeText.text = tmp[1];
+					PalletTimeText.text = timeParts[1];
 				}
 
-				PalletTimeFractionText.text = ":" + tmp[2];
+				PalletTimeFractionText.text = ":" + timeParts[2];
 			}
 		}
 		else

@@ -12,9 +12,9 @@ public class Startup : MonoBehaviour {
 	}
 
     void Start() {
-        var persVar = Dependencies.Get<Persistent>().SavedData;
+        var savedData = Dependencies.Get<Persistent>().SavedData;
 
-        Application.targetFrameRate = persVar.Settings.TargetFrameRate;
+        Application.targetFrameRate = savedData.Settings.TargetFrameRate;
         Time.timeScale = 1f;
 
         Math3d.Init();
